@@ -35,7 +35,7 @@ namespace Gpx2Crs.Tests
             return "<gpx xmlns=\"http://www.topografix.com/GPX/1/1\" version=\"1.1\" creator=\"test\">" + body + "</gpx>";
         }
 
-        public static string Point(string element, double lat, double lon, double ele, int seconds, string extensions)
+        public static string Point(string element, double lat, double lon, double ele, int seconds, string extensions = "")
         {
             return string.Format(System.Globalization.CultureInfo.InvariantCulture,
                 "<{0} lat=\"{1}\" lon=\"{2}\"><ele>{3}</ele><time>{4:yyyy-MM-ddTHH:mm:ss}Z</time>{5}</{0}>",
@@ -46,6 +46,15 @@ namespace Gpx2Crs.Tests
         {
             return "<extensions><gpxtpx:TrackPointExtension xmlns:gpxtpx=\"http://www.garmin.com/xmlschemas/TrackPointExtension/v1\">"
                 + "<gpxtpx:hr>" + hr + "</gpxtpx:hr></gpxtpx:TrackPointExtension></extensions>";
+        }
+
+        // converts through the window's GPX-to-CRS part with the options set on the form
+        public static TrainingCenterDatabase_t ConvertGpx(MainForm form, string gpx)
+        {
+            form.textBoxGpxIn.Text = TempFile("in.gpx", gpx);
+            form.textBoxCrsOut.Text = TempFile("out.crs", null);
+            form.buttonConvertToCrs.PerformClick();
+            return ReadCrs(form.textBoxCrsOut.Text);
         }
 
         public static TrainingCenterDatabase_t ReadCrs(string path)
