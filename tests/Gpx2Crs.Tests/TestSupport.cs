@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Windows.Forms;
 using System.Xml.Serialization;
-using Gpx2Crs;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
