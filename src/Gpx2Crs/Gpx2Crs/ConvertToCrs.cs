@@ -440,8 +440,8 @@ namespace Gpx2Crs
             if ((ii = IndexOfFirstAltitude(track)) == -1)
                 return new CoursePoint_t[0];
 
-            bool increaseDetected = false;
-            int maximum = -1;
+            bool decreaseDetected = false;
+            int minimum = -1;
 
             trackLength = track.Length;
 
@@ -452,16 +452,16 @@ namespace Gpx2Crs
                 {
                     if (track[ii].AltitudeMeters < prev)
                     {
-                        maximum = ii;
-                        increaseDetected = true;
+                        minimum = ii;
+                        decreaseDetected = true;
                     }
 
                     if (track[ii].AltitudeMeters > prev)
                     {
-                        if (increaseDetected)
+                        if (decreaseDetected)
                         {
-                            candidates.Add(maximum);
-                            increaseDetected = false;
+                            candidates.Add(minimum);
+                            decreaseDetected = false;
                         }
                     }
 
@@ -492,7 +492,7 @@ namespace Gpx2Crs
             double candidateAlt = track[candidate].AltitudeMeters;
 
             double trackPreviousAlt = candidateAlt;
-            double ascentAccumulation = 0;
+            double descentAccumulation = 0;
 
             bool isValid = false;
 
@@ -505,9 +505,9 @@ namespace Gpx2Crs
                     if (track[ii].AltitudeMeters <= candidateAlt)
                         return false;
 
-                    ascentAccumulation = ascentAccumulation + track[ii].AltitudeMeters - trackPreviousAlt;
+                    descentAccumulation = descentAccumulation + track[ii].AltitudeMeters - trackPreviousAlt;
 
-                    if (ascentAccumulation > (double)_config.ValleyDescent)
+                    if (descentAccumulation > (double)_config.ValleyDescent)
                     {
                         isValid = true;
                         break;
@@ -520,7 +520,7 @@ namespace Gpx2Crs
                 return false;
 
             trackPreviousAlt = candidateAlt;
-            double descentAccumulation = 0;
+            double ascentAccumulation = 0;
 
             isValid = false;
             
@@ -531,9 +531,9 @@ namespace Gpx2Crs
                     if (track[ii].AltitudeMeters < candidateAlt)
                         return false;
 
-                    descentAccumulation = descentAccumulation + track[ii].AltitudeMeters - trackPreviousAlt;
+                    ascentAccumulation = ascentAccumulation + track[ii].AltitudeMeters - trackPreviousAlt;
 
-                    if (descentAccumulation > (double)_config.ValleyAscent)
+                    if (ascentAccumulation > (double)_config.ValleyAscent)
                     {
                         isValid = true;
                         break;
@@ -559,8 +559,8 @@ namespace Gpx2Crs
             if ((ii = IndexOfFirstAltitude(track)) == -1)
                 return new CoursePoint_t[0];
 
-            bool decreaseDetected = false;
-            int minimum = -1;
+            bool increaseDetected = false;
+            int maximum = -1;
 
             trackLength = track.Length;
 
@@ -571,16 +571,16 @@ namespace Gpx2Crs
                 {
                     if (track[ii].AltitudeMeters > prev)
                     {
-                        minimum = ii;
-                        decreaseDetected = true;
+                        maximum = ii;
+                        increaseDetected = true;
                     }
 
                     if (track[ii].AltitudeMeters < prev)
                     {
-                        if (decreaseDetected)
+                        if (increaseDetected)
                         {
-                            candidates.Add(minimum);
-                            decreaseDetected = false;
+                            candidates.Add(maximum);
+                            increaseDetected = false;
                         }
                     }
 
