@@ -261,7 +261,7 @@ namespace Gpx2Crs
 
                 for (int ii = 1; ii < segments.Length; ii++)
                 {
-                    TimeSpan duration = (TimeSpan)(segments[0].time - segments[ii].time);
+                    TimeSpan duration = segments[0].time - segments[ii].time;
 
                     segments[ii].time = dtStart.AddSeconds(Math.Abs(duration.TotalSeconds));
                 }
@@ -305,20 +305,20 @@ namespace Gpx2Crs
                     for (int jj = 1; jj < iPoints + 1; jj++)
                     {
                         wptType wptIpt = new wptType();
-                        wptIpt.lat = (decimal)Geom.Interpolate((double)0, (double)range, (double)pointPrev.lat, (double)pointCurrent.lat, iptDistance * jj);
-                        wptIpt.lon = (decimal)Geom.Interpolate((double)0, (double)range, (double)pointPrev.lon, (double)pointCurrent.lon, iptDistance * jj);
+                        wptIpt.lat = (decimal)Geom.Interpolate(0, range, (double)pointPrev.lat, (double)pointCurrent.lat, iptDistance * jj);
+                        wptIpt.lon = (decimal)Geom.Interpolate(0, range, (double)pointPrev.lon, (double)pointCurrent.lon, iptDistance * jj);
 
                         if (pointCurrent.eleSpecified && pointPrev.eleSpecified)
                         {
                             wptIpt.eleSpecified = true;
-                            wptIpt.ele = (decimal)Geom.Interpolate((double)0, (double)range, (double)pointPrev.ele, (double)pointCurrent.ele, iptDistance * jj);
+                            wptIpt.ele = (decimal)Geom.Interpolate(0, range, (double)pointPrev.ele, (double)pointCurrent.ele, iptDistance * jj);
                         }
 
                         if (pointCurrent.timeSpecified && pointPrev.timeSpecified)
                         {
                             long iptTime = (long)Geom.Interpolate(
-                                (double)0, (double)range,
-                                (double)0, (pointCurrent.time.Ticks - pointPrev.time.Ticks),
+                                0, range,
+                                0, (pointCurrent.time.Ticks - pointPrev.time.Ticks),
                                 iptDistance * jj);
 
                             wptIpt.timeSpecified = true;
@@ -423,7 +423,7 @@ namespace Gpx2Crs
             if (ii != track.Length)
                 return ii;
 
-            return -1; ;
+            return -1;
         }
 
         private CoursePoint_t[] CreateValleys(Trackpoint_t[] track)
@@ -446,7 +446,7 @@ namespace Gpx2Crs
             trackLength = track.Length;
 
             double prev = track[ii].AltitudeMeters;
-            for (ii = ii; ii < trackLength; ii++)
+            for (; ii < trackLength; ii++)
             {
                 if (track[ii].AltitudeMetersSpecified)
                 {
@@ -565,7 +565,7 @@ namespace Gpx2Crs
             trackLength = track.Length;
 
             double prev = track[ii].AltitudeMeters;
-            for (ii = ii; ii < trackLength; ii++)
+            for (; ii < trackLength; ii++)
             {
                 if (track[ii].AltitudeMetersSpecified)
                 {
