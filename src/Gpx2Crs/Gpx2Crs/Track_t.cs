@@ -8,15 +8,15 @@ using System.Xml.Serialization;
 [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://www.garmin.com/xmlschemas/TrainingCenterDatabase/v1")]
 public class Track_t {
     
-    private Trackpoint_t[] trackField;
+    private Trackpoint_t[] trackpointField;
     
     [System.Xml.Serialization.XmlElementAttribute("Trackpoint")]
     public Trackpoint_t[] Trackpoint {
         get {
-            return this.trackField;
+            return this.trackpointField;
         }
         set {
-            this.trackField = value;
+            this.trackpointField = value;
         }
     }
 }
